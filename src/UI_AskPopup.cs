@@ -44,7 +44,7 @@ public class UI_AskPopup : UI
 
 	private event vv_Handler secondButtonHandler;
 
-	public void Show(AskPopupType type, vv_Handler firstButtonHandler, vv_Handler secondButtonHandler)
+	public void Show(AskPopupType type, vv_Handler firstButtonHandler, vv_Handler secondButtonHandler = null)
 	{
         m_type = type;
         // Background index order is fixed: 0 shield, 1 hint (sherlock), 2 godHand. The sprite
@@ -80,7 +80,7 @@ public class UI_AskPopup : UI
 		ChangeButtonImageForAskPopuptype(type);
 	}
 
-	public void Show(AskPopupType type, string asktext, vv_Handler firstButtonHandler, vv_Handler secondButtonHandler)
+	public void Show(AskPopupType type, string asktext, vv_Handler firstButtonHandler, vv_Handler secondButtonHandler = null)
 	{
         m_type = type;
         if (type == AskPopupType.useShield)

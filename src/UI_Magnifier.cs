@@ -91,9 +91,9 @@ public class UI_Magnifier : MonoBehaviour
 
     void ClickUseHint_YesButton() // Yes버튼
     {
-        // Unlocks only when Get_UseItemCount returns true. The state is saved before the view
-        // updates.
-        if (uI_askPopup.Get_UseItemCount())
+        // Unlocks only when a hint item is owned; the popup's first button then spends it. The
+        // state is saved before the view updates.
+        if (uI_askPopup.Get_UseItemCount(false))
         { // 힌트를 가지고 있다면 (사용)
             
             // 사용중인 힌트 잠금해제를 Xml에저장

@@ -67,8 +67,9 @@ public class UI_Option : UI_Setting
             "РУССКИЙ"
     };
 
-    private void Start()
+    protected override void Start()
     {
+        base.Start();
         // Disables the current language's button so it cannot be picked again.
         language_buttons[(int)UserData.language].interactable = false;
     }

@@ -26,7 +26,7 @@ public class UI_Setting : UI
     [SerializeField]
     protected UI_AskPopup uI_askPopup;
 
-    private void Start()
+    protected virtual void Start()
     {
         // 버튼 초기화
         if (!UserData.onBgm)

@@ -1,0 +1,12 @@
+/// <summary>
+/// State of a stage scene, kept by GameController.
+/// </summary>
+public enum GameState
+{
+    Init,
+    Start,
+    Story,
+    Play,
+    Clear,
+    Dead
+}
