@@ -50,6 +50,7 @@ public class Inventory
 	public void Init()
 	{		
 		usingItemSlot = -1;
+		_stage13_keyCount = 0;
 
 		for (int i=0; i<MAX_SLOT_COUNT; i++)
 		{
@@ -111,9 +112,14 @@ public class Inventory
 				{
 					if (IsEmptySlot(i)==false)
 					{
-						// Copies the whole slot, including its selected flag.
+						// Copies the whole slot, including its selected flag; the equipped item
+						// moves with it.
 						slots[ePos] = slots[i];
 						ClearSlot(i);
+						if (usingItemSlot == i)
+						{
+							usingItemSlot = ePos;
+						}
 						break;
 					}
 				}
