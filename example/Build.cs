@@ -1,7 +1,5 @@
 // Small helpers for the scene builders: objects, UI pieces, placeholder art and sounds, and
 // inspector-style field setting. Also the pieces the map and the stages share.
-using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -16,11 +14,6 @@ public static class Build
         if (!active)
             go.SetActive(false);
         return go;
-    }
-
-    public static GameObject Obj(string name, Component parent, bool active = true)
-    {
-        return Obj(name, parent.gameObject, active);
     }
 
     public static Sprite Sprite(string name)
@@ -90,25 +83,10 @@ public static class Build
         Host.SetField(target, field, value);
     }
 
-    // For serialized fields of a class's private enum type.
-    public static void SetEnum(object target, string field, int value)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                Host.SetField(target, field, Enum.ToObject(f.FieldType, value));
-                return;
-            }
-        }
-        throw new ArgumentException(field);
-    }
-
     // The UI root: its size is the reference the touch point maps the screen to.
     public static GameObject Canvas()
     {
-        GameObject canvas = Obj("Canvas", (GameObject)null);
+        GameObject canvas = Obj("Canvas", null);
         canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(720, 1280);
         return canvas;
     }
@@ -126,7 +104,7 @@ public static class Build
 
     public static AudioManager Audio(string bgm, string stageSounds)
     {
-        GameObject go = Obj("AudioManager", (GameObject)null);
+        GameObject go = Obj("AudioManager", null);
         AudioManager audio = go.AddComponent<AudioManager>();
         AudioSource bgmSource = Obj("Bgm", go).AddComponent<AudioSource>();
         bgmSource.clip = Clip(bgm);
@@ -202,7 +180,7 @@ public static class Build
     // The back key; on the map it is given the manager for the quit popup.
     public static void BackKey(StageSelectSceneManager manager)
     {
-        BackButton back = Obj("BackButton", (GameObject)null).AddComponent<BackButton>();
+        BackButton back = Obj("BackButton", null).AddComponent<BackButton>();
         if (manager != null)
             Set(back, "stageSelectSceneManager", manager);
     }

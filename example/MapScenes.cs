@@ -22,7 +22,7 @@ public static class Scenes
     public static void GDPRScene()
     {
         GameObject canvas = Canvas();
-        GDPR_Manager manager = Obj("GDPR_Manager", (GameObject)null).AddComponent<GDPR_Manager>();
+        GDPR_Manager manager = Obj("GDPR_Manager", null).AddComponent<GDPR_Manager>();
         GameObject popup = Image("Panel_GDPR", canvas, "GDPR_bg", false).gameObject;
         Text("GDPRText", popup, "May we use your data to show you personalised ads?");
         Button("Btn_Yes", popup, manager.Set_Yes);
@@ -33,7 +33,7 @@ public static class Scenes
     public static void TitleScene()
     {
         GameObject canvas = Canvas();
-        TitleSceneManager manager = Obj("TitleSceneManager", (GameObject)null).AddComponent<TitleSceneManager>();
+        TitleSceneManager manager = Obj("TitleSceneManager", null).AddComponent<TitleSceneManager>();
         manager.m_ImageBg = Image("TitleBg", canvas, "Title_Korean");
         string[] bgs = { "English", "Japanese", "Chinese", "French", "German", "Spanish", "Portuguese", "Russian", "English2" };
         foreach (string bg in bgs)
@@ -44,14 +44,14 @@ public static class Scenes
     public static void LoadingScene()
     {
         Image("LoadingBg", Canvas(), "Loading_bg");
-        Obj("LoadingSceneManager", (GameObject)null).AddComponent<LoadingSceneManager>();
+        Obj("LoadingSceneManager", null).AddComponent<LoadingSceneManager>();
     }
 
     public static void StageSelectScene()
     {
         Audio("Bgm_Map", null);
         GameObject canvas = Canvas();
-        StageSelectSceneManager manager = Obj("StageSelectSceneManager", (GameObject)null).AddComponent<StageSelectSceneManager>();
+        StageSelectSceneManager manager = Obj("StageSelectSceneManager", null).AddComponent<StageSelectSceneManager>();
         Image("MapBg", canvas, "Map_bg");
 
         // The stage list: 13 buttons in a scroll view.
@@ -59,7 +59,6 @@ public static class Scenes
         ScrollRect scrollRect = scrollGo.AddComponent<ScrollRect>();
         GameObject content = Obj("Content", scrollGo);
         scrollRect.content = content.GetComponent<RectTransform>();
-        scrollRect.decelerationRate = 0.135f;
         StageScrollRect stageScrollRect = scrollGo.AddComponent<StageScrollRect>();
         Set(stageScrollRect, "manager", manager);
         Stage[] stages = new Stage[13];
@@ -173,18 +172,14 @@ public static class Scenes
         Set(option, "rightTempTap_image", Image("RightTempTap", go, null, false));
 
         GameObject sound = Obj("SoundPanel", go);
-        Button bgm = Button("Btn_Bgm", sound, option.ClickBgmButton);
-        bgm.image.sprite = Sprite("Bgm_on");
-        Button effect = Button("Btn_Effect", sound, option.ClickEffectButton);
-        effect.image.sprite = Sprite("Effect_on");
-        SoundFields(option, bgm, effect, ask);
+        SoundButtons(option, sound, ask);
 
         GameObject gameInfo = Obj("GameInfoPanel", go, false);
         Button("Btn_Credit", gameInfo, option.ClickCreditButton);
-        Set(option, "privacyPolicy_button_image", Button("Btn_Privacy", gameInfo, option.ClickPrivacyPolicyButton).image);
-        Set(option, "moreGame_button_image", Button("Btn_MoreGame", gameInfo, option.ClickMoreGameButton).image);
-        Set(option, "mail_button_image", Button("Btn_Mail", gameInfo, option.ClickMailButton).image);
-        Set(option, "facebook_button_image", Button("Btn_Facebook", gameInfo, option.ClickFacebookButton).image);
+        Button("Btn_Privacy", gameInfo, option.ClickPrivacyPolicyButton);
+        Button("Btn_MoreGame", gameInfo, option.ClickMoreGameButton);
+        Button("Btn_Mail", gameInfo, option.ClickMailButton);
+        Button("Btn_Facebook", gameInfo, option.ClickFacebookButton);
         GameObject credit = Image("CreditPanel", go, "Credit", false).gameObject;
         Button("Btn_CreditClose", credit, option.ClickCreditCloseButton);
 
@@ -208,14 +203,19 @@ public static class Scenes
         return go;
     }
 
-    // UI_Setting's fields, shared by the options and the stage's pause panel.
-    public static void SoundFields(UI_Setting setting, Button bgm, Button effect, UI_AskPopup ask)
+    // UI_Setting's two sound buttons (showing "on") and its fields, shared by the options and the
+    // stage's pause panel.
+    public static void SoundButtons(UI_Setting setting, GameObject parent, UI_AskPopup ask)
     {
-        Set(setting, "bgm_button_image", bgm.image);
-        Set(setting, "bgm_on_sprite", Sprite("Bgm_on"));
+        Image bgm = Button("Btn_Bgm", parent, setting.ClickBgmButton).image;
+        Image effect = Button("Btn_Effect", parent, setting.ClickEffectButton).image;
+        bgm.sprite = Sprite("Bgm_on");
+        effect.sprite = Sprite("Effect_on");
+        Set(setting, "bgm_button_image", bgm);
+        Set(setting, "bgm_on_sprite", bgm.sprite);
         Set(setting, "bgm_off_sprite", Sprite("Bgm_off"));
-        Set(setting, "effect_button_image", effect.image);
-        Set(setting, "effect_on_sprite", Sprite("Effect_on"));
+        Set(setting, "effect_button_image", effect);
+        Set(setting, "effect_on_sprite", effect.sprite);
         Set(setting, "effect_off_sprite", Sprite("Effect_off"));
         Set(setting, "uI_askPopup", ask);
     }

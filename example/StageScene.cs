@@ -13,15 +13,15 @@ public static class StageScene
         Audio("Bgm_" + scene, scene + "_Sound");
         GameObject canvas = Canvas();
 
-        CameraController camera = Obj("Main Camera", (GameObject)null).AddComponent<CameraController>();
+        CameraController camera = Obj("Main Camera", null).AddComponent<CameraController>();
         camera.transform.localPosition = new Vector3(0, 0, -10);
-        GameController game = Obj("GameController", (GameObject)null).AddComponent<GameController>();
+        GameController game = Obj("GameController", null).AddComponent<GameController>();
         Set(game, "cameraController", camera);
-        UIManager ui = Obj("UIManager", (GameObject)null).AddComponent<UIManager>();
+        UIManager ui = Obj("UIManager", null).AddComponent<UIManager>();
 
-        GameObject room1 = Obj("Room_1", (GameObject)null);
+        GameObject room1 = Obj("Room_1", null);
         Renderer(room1, scene + "_Room_1", true);
-        GameObject room2 = Obj("Room_2", (GameObject)null);
+        GameObject room2 = Obj("Room_2", null);
         room2.transform.localPosition = new Vector3(20, 0, 0);
         Renderer(room2, scene + "_Room_2", true);
         Set(camera, "roomCount", 2);
@@ -117,7 +117,6 @@ public static class StageScene
         Set(storyManager, "speaker_name_panel", speaker);
         Set(storyManager, "speaker_data_text", Text("StoryText", story));
         Set(storyManager, "item_image", Image("StoryItemImage", story, null, false));
-        Set(storyManager, "click_audioClip", Clip("StoryClick"));
 
         // Item pop-up: child 0 is the item's image; a tap closes it.
         UI_AcquireItem acquire = Image("AcquireItem", canvas, "AcquireItem_bg", false).gameObject.AddComponent<UI_AcquireItem>();
@@ -128,30 +127,21 @@ public static class StageScene
         Text("SystemMessageText", message.gameObject);
 
         // Start, clear and game-over effects.
-        GameObject start = Image("Effect_GameStart", canvas, null, false).gameObject;
-        Effect_GameStartEnd startEffect = start.AddComponent<Effect_GameStartEnd>();
-        Image startText = Image("GameStartText", start, "GameStart_text");
-        startText.transform.localPosition = new Vector3(0, 400, 0);
-        Set(startEffect, "text_image", startText);
-        GameObject clear = Image("Effect_GameClear", canvas, null, false).gameObject;
-        Effect_GameStartEnd clearEffect = clear.AddComponent<Effect_GameStartEnd>();
-        SetEnum(clearEffect, "type", 1);
-        Set(clearEffect, "text_image", Image("GameClearText", clear, "GameClear_text"));
-        Set(clearEffect, "light_image", Image("GameClearLight", clear, "GameClear_light", false));
-        GameObject over = Image("Effect_GameOver", canvas, null, false).gameObject;
-        Effect_GameStartEnd overEffect = over.AddComponent<Effect_GameStartEnd>();
-        SetEnum(overEffect, "type", 2);
-        Set(overEffect, "text_image", Image("GameOverText", over, "GameOver_text"));
-        Set(overEffect, "gameOver_sprites", Sprites("GameOver", 3));
-        Set(overEffect, "uI_askPopup", ask);
+        Effect_GameStartEnd start = StartEnd("GameStart", canvas, 0);
+        start.transform.GetChild(0).localPosition = new Vector3(0, 400, 0);
+        Effect_GameStartEnd clear = StartEnd("GameClear", canvas, 1);
+        Set(clear, "light_image", Image("GameClearLight", clear.gameObject, "GameClear_light", false));
+        Effect_GameStartEnd over = StartEnd("GameOver", canvas, 2);
+        Set(over, "gameOver_sprites", Sprites("GameOver", 3));
+        Set(over, "uI_askPopup", ask);
 
         GameObject crossFade = Image("CrossFade", canvas, null, false).gameObject;
         Effect_CrossFade fade = crossFade.AddComponent<Effect_CrossFade>();
         Effect_TouchPoint touch = Image("TouchPoint", canvas, "TouchPoint", false).gameObject.AddComponent<Effect_TouchPoint>();
 
-        Set(ui, "gameStart_effect_obj", start);
-        Set(ui, "gameClear_effect_obj", clear);
-        Set(ui, "gameOver_effect_obj", over);
+        Set(ui, "gameStart_effect_obj", start.gameObject);
+        Set(ui, "gameClear_effect_obj", clear.gameObject);
+        Set(ui, "gameOver_effect_obj", over.gameObject);
         Set(ui, "button_panel", buttonPanel);
         Set(ui, "pause_button", pauseButton.gameObject);
         Set(ui, "effect_crossFade", fade);
@@ -160,6 +150,16 @@ public static class StageScene
         Set(ui, "systemMessage", message);
         Set(ui, "storyManager", storyManager);
         BackKey(null);
+    }
+
+    // "Effect_NAME" of that type (0 start, 1 clear, 2 game over) with its text image "NAMEText".
+    private static Effect_GameStartEnd StartEnd(string name, GameObject canvas, int type)
+    {
+        GameObject go = Image("Effect_" + name, canvas, null, false).gameObject;
+        Effect_GameStartEnd effect = go.AddComponent<Effect_GameStartEnd>();
+        Set(effect, "type", type);
+        Set(effect, "text_image", Image(name + "Text", go, name + "_text"));
+        return effect;
     }
 
     // A tappable stage object: its sprite shows the open or solved state.
@@ -258,11 +258,7 @@ public static class StageScene
     private static GameObject Pause(GameObject canvas, UI_AskPopup ask)
     {
         UI_Pause pause = Panel<UI_Pause>("Panel_Pause", canvas);
-        Button bgm = Button("Btn_Bgm", pause.gameObject, pause.ClickBgmButton);
-        bgm.image.sprite = Sprite("Bgm_on");
-        Button effect = Button("Btn_Effect", pause.gameObject, pause.ClickEffectButton);
-        effect.image.sprite = Sprite("Effect_on");
-        Scenes.SoundFields(pause, bgm, effect, ask);
+        Scenes.SoundButtons(pause, pause.gameObject, ask);
         Button("Btn_Home", pause.gameObject, pause.ClickHomeButton);
         Button("Btn_PauseClose", pause.gameObject, pause.Close);
         return pause.gameObject;

@@ -45,7 +45,7 @@ public class ItemDataBase
         return Resources.Load<Sprite>("Sprites/Items/" + name);
     }
 
-    // The sprite of the first item row with this id.
+    // Ids are unique.
     public Sprite GetItemSprite(int id)
     {
         return GetItemSprite(itemName_dic[id]);
@@ -100,10 +100,7 @@ public class ItemDataBase
             item.type = (ItemType)Enum.Parse(typeof(ItemType), xml.LoadItemDataByIndex("Item", i, "Type"));
 
             item_dic.Add(item.name, item);
-            if (itemName_dic.ContainsKey(item.id) == false)
-            {
-                itemName_dic.Add(item.id, item.name);
-            }
+            itemName_dic.Add(item.id, item.name);
         }
 
         string language = UserData.language.ToString();

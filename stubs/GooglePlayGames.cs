@@ -15,21 +15,11 @@ namespace GooglePlayGames
 {
     using GooglePlayGames.BasicApi;
 
-    public class PlayGamesPlatform
+    // Nothing to set up: the Social stand-in already answers for Play Games.
+    public static class PlayGamesPlatform
     {
-        private static PlayGamesPlatform _instance;
+        public static void InitializeInstance(PlayGamesClientConfiguration configuration) { }
 
-        public static void InitializeInstance(PlayGamesClientConfiguration configuration)
-        {
-            _instance = new PlayGamesPlatform();
-        }
-
-        // Makes this the Social platform; the Social stand-in already answers for it.
-        public static PlayGamesPlatform Activate()
-        {
-            if (_instance == null)
-                _instance = new PlayGamesPlatform();
-            return _instance;
-        }
+        public static void Activate() { }
     }
 }

@@ -59,7 +59,7 @@ namespace UnityEngine
         public TouchPhase phase;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended }
 
     public enum KeyCode { Escape = 27 }
 
@@ -160,7 +160,6 @@ namespace UnityEngine
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
             Host.Print("achievement: " + achievementID + " " + progress.ToString(CultureInfo.InvariantCulture));
-            callback?.Invoke(true);
         }
 
         public static void ShowAchievementsUI()

@@ -90,7 +90,5 @@ namespace UnityEngine
 
         // max is excluded.
         public static int Range(int min, int max) { return min < max ? s_random.Next(min, max) : min; }
-
-        public static float Range(float min, float max) { return min + (float)s_random.NextDouble() * (max - min); }
     }
 }

@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static implicit operator bool(Object o) { return o != null; }
-
         public override bool Equals(object other)
         {
             if (other != null && !(other is Object))
@@ -32,14 +30,10 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
 
         // Destroys at once (Unity defers to the end of the frame): OnDisable, then OnDestroy.
-        public static void Destroy(Object obj)
+        public static void Destroy(GameObject obj)
         {
-            if (obj == null)
-                return;
-            if (obj is GameObject go)
-                Host.DestroyAll(go.transform.Tree(), true);
-            else if (obj is Component c)
-                Host.DestroyComponent(c);
+            if (obj != null)
+                Host.DestroyAll(obj.transform.Tree(), true);
         }
 
         public static T FindObjectOfType<T>() where T : Object

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Transform and RectTransform (no Unity here). Positions are plain
-// offsets: parent rotation and scale are not applied, and SetParent keeps the local values.
+// Stand-in for UnityEngine.Transform and RectTransform (no Unity here). Only local values are
+// kept (no world position); SetParent keeps them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,14 +13,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get { return m_parent; } set { SetParent(value); } }
-        public int childCount { get { return m_children.Count; } }
-
-        public Vector3 position
-        {
-            get { return m_parent == null ? localPosition : m_parent.position + localPosition; }
-            set { localPosition = m_parent == null ? value : value - m_parent.position; }
-        }
+        public Transform parent { get { return m_parent; } }
 
         // Kept in [0, 360) as Unity reports them.
         public Vector3 localEulerAngles

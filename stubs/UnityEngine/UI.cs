@@ -22,13 +22,11 @@ namespace UnityEngine.UI
 
     public class Button : MonoBehaviour, IPointerClickHandler
     {
-        private Image m_image;
-
         public bool interactable = true;
         public UnityEvent onClick = new UnityEvent();
 
-        // The Image on the button's object unless set.
-        public Image image { get { return m_image != null ? m_image : GetComponent<Image>(); } set { m_image = value; } }
+        // The Image on the button's object.
+        public Image image { get { return GetComponent<Image>(); } }
 
         public void OnPointerClick(PointerEventData eventData)
         {
