@@ -32,7 +32,7 @@ public static class Program
         Host.Step();
 
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while (!Host.HasQuit && (line = Console.ReadLine()) != null)
             Commands.Run(line);
     }
 }
@@ -102,7 +102,7 @@ public static class Commands
     }
 
     // The scene's name, then each active object showing a text, a sprite or a button, or that a
-    // tap reaches through its collider.
+    // tap reaches through its collider, with its local position when that is not zero.
     public static List<string> Look()
     {
         List<string> lines = new List<string> { "[" + SceneManager.GetActiveScene().name + "]" };
@@ -124,6 +124,9 @@ public static class Commands
             Collider2D collider = go.GetComponent<Collider2D>();
             if (collider != null && collider.enabled)
                 shown += " [tappable]";
+            Vector3 at = go.transform.localPosition;
+            if (shown.Length > 0 && (at.x != 0 || at.y != 0))
+                shown += " at=(" + at.x + ", " + at.y + ")";
             if (shown.Length > 0)
                 lines.Add("  " + go.name + shown);
         }

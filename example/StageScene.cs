@@ -37,10 +37,8 @@ public static class StageScene
         GameObject smokeGo = Obj("Smoke", room2);
         Renderer(smokeGo, "Smoke", true);
         Obj_Smoke smoke = smokeGo.AddComponent<Obj_Smoke>();
-        Obj_Puzzle safe = StageObj<Obj_Puzzle>("Safe", room2, "Safe_open", false);
+        Obj_Puzzle safe = Puzzle("Safe", room2, canvas, "Item_key");
         safe.gameObject.SetActive(false);
-        Set(safe, "hidedItem_obj", Item("Item_key", room2, false));
-        Set(safe, "puzzle", CodePad("Safe", canvas));
         Set(smoke, "affectedObjs", new Obj[] { smoke, safe });
         Obj_Door door = StageObj<Obj_Door>("Door", room2, "Door_open", false);
         Set(door, "openItem_name", "Item_key");
@@ -53,7 +51,12 @@ public static class StageScene
         Item("Item_toolbox", room2, true);
 
         // Objects a stage's own code works with.
-        if (number == 4)
+        if (number == 2)
+        {
+            // A time bomb whose pad opens only while the nipper is in use.
+            Puzzle("TimeBomb", room1, canvas, null);
+        }
+        else if (number == 4)
         {
             // Hitting it with the hammer kills.
             Popup("HydrochloricAcidBottle", room1, canvas);
@@ -67,6 +70,8 @@ public static class StageScene
             for (int i = 0; i < notes.Length; ++i)
                 notes[i] = Image("MusicNote_" + (i + 1), sheet, "MusicNote").rectTransform;
             Set(sheet.AddComponent<Observe_MusicSheet>(), "m_RectTransform", notes);
+            Puzzle("PianoPuzzle", room1, canvas, "Item_cup", true);
+            Puzzle("OrgolPuzzle", room2, canvas, "Item_lighter");
         }
         else if (number == 13)
         {
@@ -86,6 +91,7 @@ public static class StageScene
             Set(memoHint, "m_PdaSpriteList", Sprites("Stage13Hint_pda", 9));
             Set(memoHint, "m_PlateSpriteList", Sprites("Stage13Hint_plate", 9));
             Set(memoHint, "m_CupSpriteList", Sprites("Stage13Hint_cup", 9));
+            Puzzle("TrashBox", room1, canvas, "Item_cup");
         }
 
         // Stage UI.
@@ -194,16 +200,34 @@ public static class StageScene
         return popup.gameObject;
     }
 
+    // An Obj_Puzzle with its code pad; solving it shows the item it hides, if any.
+    private static Obj_Puzzle Puzzle(string name, GameObject room, GameObject canvas, string item, bool piano = false)
+    {
+        Obj_Puzzle puzzle = StageObj<Obj_Puzzle>(name, room, name + "_open", false);
+        if (item != null)
+        {
+            GameObject hided = Item(item, room, false);
+            Set(puzzle, "hidedItem_obj", hided);
+            Set(puzzle, "affectedObjs", new Obj[] { hided.GetComponent<Obj>() });
+        }
+        Set(puzzle, "puzzle", CodePad(name, canvas, piano));
+        return puzzle;
+    }
+
     // Puzzle_Button panel "Panel_puzzleNAME": digit buttons, the input shown, the result image.
-    private static Puzzle_Button CodePad(string name, GameObject canvas)
+    // A piano pad has keys 1 to 7, each also playing its stage sound.
+    private static Puzzle_Button CodePad(string name, GameObject canvas, bool piano)
     {
         Puzzle_Button pad = Panel<Puzzle_Button>("Panel_puzzle" + name, canvas);
         Image("PuzzleBg_" + name, pad.gameObject, "Puzzle_" + name);
         Set(pad, "input_text", Text("PuzzleInput", pad.gameObject));
-        for (int i = 0; i <= 9; ++i)
+        PlayUIButtonClickSound3 keySound = piano ? pad.gameObject.AddComponent<PlayUIButtonClickSound3>() : null;
+        for (int i = piano ? 1 : 0; i <= (piano ? 7 : 9); ++i)
         {
             int digit = i;
-            Button("Btn_Num_" + i, pad.gameObject, () => pad.ClickNumberButton(digit));
+            Button key = Button("Btn_Num_" + i, pad.gameObject, () => pad.ClickNumberButton(digit));
+            if (piano)
+                key.onClick.AddListener(() => keySound.OnPointerClick(digit));
         }
         Set(pad, "result_image", Image("PuzzleResult", pad.gameObject, "Puzzle_fail", false));
         Set(pad, "success_sprite", Sprite("Puzzle_success"));

@@ -73,7 +73,19 @@ public class Shop : UI
 
     public void ClickBuyItem()
     {
-        int price = selectedItem == ShopItem.shield ? shield_price : selectedItem == ShopItem.hint ? hint_price : godHand_price;
+        int price;
+        switch (selectedItem)
+        {
+            case ShopItem.shield:
+                price = shield_price;
+                break;
+            case ShopItem.hint:
+                price = hint_price;
+                break;
+            default:
+                price = godHand_price;
+                break;
+        }
         if (UserData.coin < price)
         {
             return;

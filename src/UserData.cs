@@ -76,26 +76,42 @@ public static class UserData
     public static int shield
     {
         get { return m_shield; }
-        set { m_shield = value; Save("Shield", value.ToString()); }
+        set
+        {
+            m_shield = value;
+            Save("Shield", value.ToString());
+        }
     }
 
     // Hint items.
     public static int sherlock
     {
         get { return m_sherlock; }
-        set { m_sherlock = value; Save("Sherlock", value.ToString()); }
+        set
+        {
+            m_sherlock = value;
+            Save("Sherlock", value.ToString());
+        }
     }
 
     public static int godHand
     {
         get { return m_godHand; }
-        set { m_godHand = value; Save("GodHand", value.ToString()); }
+        set
+        {
+            m_godHand = value;
+            Save("GodHand", value.ToString());
+        }
     }
 
     public static Language language
     {
         get { return m_language; }
-        set { m_language = value; Save("Language", value.ToString()); }
+        set
+        {
+            m_language = value;
+            Save("Language", value.ToString());
+        }
     }
 
     // A toggle is heard at once when an AudioManager is in the scene.

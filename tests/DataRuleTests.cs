@@ -9,9 +9,11 @@ public class DataRuleTests : Play
 {
     static readonly string[] puzzles = { "Frame", "Lights", "ElectricBox", "SmallLocker", "LockerLock", "PianoPuzzle", "OrgolPuzzle", "TrashBox", "TimeBomb" };
 
-    // Loads the scene, then draws the random solutions again and again; "Safe" is the fixed one.
+    // Loads the scene, then draws the random solutions again and again, the same each run;
+    // "Safe" is the fixed one.
     private Dictionary<string, List<string>> Draw(string scene, int times = 200)
     {
+        Random.InitState(1);
         Load(scene);
         Dictionary<string, List<string>> drawn = puzzles.ToDictionary(name => name, name => new List<string>());
         for (int i = 0; i < times; ++i)

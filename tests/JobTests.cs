@@ -156,6 +156,11 @@ public class JobTests : Play
         Do("tap Btn_AskYes");
         Assert.Equal("TitleScene", Scene);
         Assert.Equal("Title_French", Sprite("TitleBg"));
+
+        // The next map's option panel shows the saved "off".
+        Map();
+        Do("tap Btn_Option", "wait 0.3");
+        Assert.Equal("Bgm_off", Sprite("Btn_Bgm"));
     }
 
     [Fact]

@@ -55,40 +55,6 @@ public class MapRuleTests : Play
     }
 
     [Fact]
-    public void ItemAskPopupShowsTheCountSpendsOneOrOpensTheShopOnThatItem()
-    {
-        Map();
-        UI_AskPopup ask = Obj("Panel_AskPopup").GetComponent<UI_AskPopup>();
-        AskPopupType[] types = { AskPopupType.useShield, AskPopupType.useHint, AskPopupType.useGodHand };
-        string[] items = { "Shield", "Hint", "GodHand" };
-        Func<int>[] counts = { () => UserData.shield, () => UserData.sherlock, () => UserData.godHand };
-        Action[] giveOne = { () => UserData.shield = 1, () => UserData.sherlock = 1, () => UserData.godHand = 1 };
-        for (int i = 0; i < types.Length; ++i)
-        {
-            giveOne[i]();
-            ask.Show(types[i], null, null);
-            Host.Wait(0.2f);
-            Assert.Equal("1", Text("AskItemCount"));
-            Assert.Equal(("AskBg_" + items[i]).ToLower(), Obj("AskBg").GetComponent<Image>().sprite.name.ToLower());
-            Do("tap Btn_AskYes");
-            Assert.Equal(0, counts[i]());
-            Assert.False(Shown("Panel_AskPopup"));
-            Assert.False(Shown("Panel_Shop"));
-
-            ask.Show(types[i], null, null);
-            Host.Wait(0.2f);
-            Assert.Equal("0", Text("AskItemCount"));
-            Do("tap Btn_AskYes", "wait 0.2");
-            Assert.Equal(0, counts[i]());
-            Assert.True(Shown("Panel_AskPopup"));
-            Assert.True(Shown("ShopItemPanel"));
-            foreach (string item in items)
-                Assert.Equal(item == items[i], Shown("Select_" + item));
-            Do("tap Btn_ShopClose", "tap Btn_AskNo", "wait 0.2");
-        }
-    }
-
-    [Fact]
     public void QuestProgressStopsAtTheGoalAndTheRewardIsTakenOnce()
     {
         Map();

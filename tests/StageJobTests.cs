@@ -153,6 +153,23 @@ public class StageJobTests : Play
         Assert.True(Shown("Item_key"));
         Host.Wait(1.5f);
         Assert.False(Shown("Panel_puzzleSafe"));
+
+        // Stage_02's time bomb opens only with the nipper, which the toolbox holds, in use.
+        EnterStage("Stage_02");
+        Do("tap TimeBomb");
+        Assert.Equal("A tool is needed.", Text("SystemMessageText"));
+        Assert.False(Shown("Panel_puzzleTimeBomb"));
+        Do("tap Item_toolbox", "tap Btn_Inventory", "wait 0.3", "tap Slot_02", "tap Btn_Dismantle", "tap Slot_02", "tap Btn_Use");
+        Assert.True(Inventory.instance.IsUsingItem("Item_nipper"));
+        Do("wait 2", "tap TimeBomb");
+        Assert.True(Shown("Panel_puzzleTimeBomb"));
+    }
+
+    // Enters a code on the open pad.
+    void Enter(IEnumerable<char> code)
+    {
+        foreach (char digit in code)
+            Do("tap Btn_Num_" + digit);
     }
 
     [Fact]
@@ -188,6 +205,10 @@ public class StageJobTests : Play
         Host.Wait(5.5f);
         string code = PuzzleDataBase.instance.GetSolution("OrgolPuzzle");
         Assert.Equal(code.Select(d => "sound: Piano_0" + d), Host.Printed.Where(l => l.StartsWith("sound: Piano_")));
+        Do("tap Btn_Observe", "tap Btn_InventoryClose", "wait 0.3", "tap OrgolPuzzle", "wait 0.3");
+        Enter(code);
+        Assert.True(Printed("sound: Stage_11_Sound_07"));
+        Assert.True(Shown("Item_lighter"));
     }
 
     [Fact]
@@ -279,6 +300,12 @@ public class StageJobTests : Play
         string notes = PuzzleDataBase.instance.GetSolution("PianoPuzzle");
         for (int i = 0; i < 5; ++i)
             Assert.Equal(-52 + 11 * (notes[i] - '0'), Obj("MusicNote_" + (i + 1)).transform.localPosition.y);
+        // The piano's keys play their stage sounds; it stays tappable once solved.
+        Do("tap Btn_MusicSheetClose", "wait 0.3", "tap PianoPuzzle", "wait 0.3");
+        Enter(notes);
+        Assert.True(Printed("sound: Stage_11_Sound_0" + notes[4]));
+        Assert.True(Shown("Item_cup"));
+        Assert.True(Obj("PianoPuzzle").GetComponent<Collider2D>().enabled);
 
         HashSet<string> frames = new HashSet<string>();
         for (int i = 0; i < 30; ++i)
@@ -293,5 +320,8 @@ public class StageJobTests : Play
         string code = PuzzleDataBase.instance.GetSolution("TrashBox");
         for (int i = 0; i < 4; ++i)
             Assert.Equal("Stage13Hint_memo_" + (code[i] - '1'), Sprite("HintMemo_" + (i + 1)));
+        Do("tap Btn_HintMemoClose", "wait 0.3", "tap TrashBox", "wait 0.3");
+        Enter(code);
+        Assert.True(Shown("Item_cup"));
     }
 }

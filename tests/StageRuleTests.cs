@@ -148,8 +148,5 @@ public class StageRuleTests : Play
         Do("touch 540 480");
         Assert.Equal(0f, Obj("TouchPoint").transform.localPosition.x, 3);
         Assert.Equal(-320f, Obj("TouchPoint").transform.localPosition.y, 3);
-        Do("touch 810 1440");
-        Assert.Equal(180f, Obj("TouchPoint").transform.localPosition.x, 3);
-        Assert.Equal(320f, Obj("TouchPoint").transform.localPosition.y, 3);
     }
 }

@@ -69,7 +69,11 @@ namespace UnityEngine
         public static string persistentDataPath = Path.Combine(AppContext.BaseDirectory, "save");
         public static bool isEditor { get { return false; } }
         public static void OpenURL(string url) { Host.Print("url: " + url); }
-        public static void Quit() { Host.Print("quit"); }
+        public static void Quit()
+        {
+            Host.Print("quit");
+            Host.HasQuit = true;
+        }
     }
 
     public enum SystemLanguage

@@ -86,7 +86,9 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static readonly System.Random s_random = new System.Random();
+        private static System.Random s_random = new System.Random();
+
+        public static void InitState(int seed) { s_random = new System.Random(seed); }
 
         // max is excluded.
         public static int Range(int min, int max) { return min < max ? s_random.Next(min, max) : min; }
