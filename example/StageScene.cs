@@ -37,7 +37,7 @@ public static class StageScene
         GameObject smokeGo = Obj("Smoke", room2);
         Renderer(smokeGo, "Smoke", true);
         Obj_Smoke smoke = smokeGo.AddComponent<Obj_Smoke>();
-        Obj_Puzzle safe = Puzzle("Safe", room2, canvas, "Item_key");
+        Obj_Puzzle safe = PuzzleObj("Safe", room2, canvas, "Item_key");
         safe.gameObject.SetActive(false);
         Set(smoke, "affectedObjs", new Obj[] { smoke, safe });
         Obj_Door door = StageObj<Obj_Door>("Door", room2, "Door_open", false);
@@ -54,7 +54,7 @@ public static class StageScene
         if (number == 2)
         {
             // A time bomb whose pad opens only while the nipper is in use.
-            Puzzle("TimeBomb", room1, canvas, null);
+            PuzzleObj("TimeBomb", room1, canvas, null);
         }
         else if (number == 4)
         {
@@ -70,8 +70,8 @@ public static class StageScene
             for (int i = 0; i < notes.Length; ++i)
                 notes[i] = Image("MusicNote_" + (i + 1), sheet, "MusicNote").rectTransform;
             Set(sheet.AddComponent<Observe_MusicSheet>(), "m_RectTransform", notes);
-            Puzzle("PianoPuzzle", room1, canvas, "Item_cup", true);
-            Puzzle("OrgolPuzzle", room2, canvas, "Item_lighter");
+            PuzzleObj("PianoPuzzle", room1, canvas, "Item_cup", true);
+            PuzzleObj("OrgolPuzzle", room2, canvas, "Item_lighter");
         }
         else if (number == 13)
         {
@@ -91,7 +91,7 @@ public static class StageScene
             Set(memoHint, "m_PdaSpriteList", Sprites("Stage13Hint_pda", 9));
             Set(memoHint, "m_PlateSpriteList", Sprites("Stage13Hint_plate", 9));
             Set(memoHint, "m_CupSpriteList", Sprites("Stage13Hint_cup", 9));
-            Puzzle("TrashBox", room1, canvas, "Item_cup");
+            PuzzleObj("TrashBox", room1, canvas, "Item_cup");
         }
 
         // Stage UI.
@@ -201,7 +201,7 @@ public static class StageScene
     }
 
     // An Obj_Puzzle with its code pad; solving it shows the item it hides, if any.
-    private static Obj_Puzzle Puzzle(string name, GameObject room, GameObject canvas, string item, bool piano = false)
+    private static Obj_Puzzle PuzzleObj(string name, GameObject room, GameObject canvas, string item, bool piano = false)
     {
         Obj_Puzzle puzzle = StageObj<Obj_Puzzle>(name, room, name + "_open", false);
         if (item != null)

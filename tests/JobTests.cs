@@ -9,13 +9,6 @@ using Xunit;
 
 public class JobTests : Play
 {
-    static string Scene { get { return SceneManager.GetActiveScene().name; } }
-
-    static string Sprite(string name)
-    {
-        return Obj(name).GetComponent<Image>().sprite.name;
-    }
-
     // The map, after its opening panel and scroll settle.
     void Map()
     {

@@ -56,6 +56,18 @@ public abstract class Play : IDisposable
             Commands.Run(line);
     }
 
+    protected static string Scene { get { return SceneManager.GetActiveScene().name; } }
+
+    // The sprite an object shows: its UI image's or its renderer's when enabled, else null.
+    protected static string Sprite(string name)
+    {
+        UnityEngine.UI.Image image = Obj(name).GetComponent<UnityEngine.UI.Image>();
+        if (image != null)
+            return image.enabled && image.sprite != null ? image.sprite.name : null;
+        SpriteRenderer renderer = Obj(name).GetComponent<SpriteRenderer>();
+        return renderer.enabled ? renderer.sprite.name : null;
+    }
+
     protected static GameObject Obj(string name)
     {
         return Host.Find(name);

@@ -3,24 +3,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 public class StageJobTests : Play
 {
-    static string Scene { get { return SceneManager.GetActiveScene().name; } }
-
-    // The sprite an object shows: its UI image's or its renderer's when enabled, else null.
-    static string Sprite(string name)
-    {
-        Image image = Obj(name).GetComponent<Image>();
-        if (image != null)
-            return image.enabled && image.sprite != null ? image.sprite.name : null;
-        SpriteRenderer renderer = Obj(name).GetComponent<SpriteRenderer>();
-        return renderer.enabled ? renderer.sprite.name : null;
-    }
-
     static bool Has(string item)
     {
         return Inventory.instance.IsExistItem(item);

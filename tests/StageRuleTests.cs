@@ -20,11 +20,6 @@ public class StageRuleTests : Play
         return Obj(name).GetComponent<SpriteRenderer>().enabled;
     }
 
-    private static string Sprite(string name)
-    {
-        return Obj(name).GetComponent<Image>().sprite.name;
-    }
-
     private void Equip(int slot)
     {
         Do("tap Btn_Inventory", "wait 0.2", "tap Slot_" + slot.ToString("D2"), "tap Btn_Use");
