@@ -102,7 +102,7 @@ public static class Commands
     }
 
     // The scene's name, then each active object showing a text, a sprite or a button, or that a
-    // tap reaches through its collider, with its local position when that is not zero.
+    // tap reaches through its collider, with its local position and z rotation when not zero.
     public static List<string> Look()
     {
         List<string> lines = new List<string> { "[" + SceneManager.GetActiveScene().name + "]" };
@@ -127,6 +127,9 @@ public static class Commands
             Vector3 at = go.transform.localPosition;
             if (shown.Length > 0 && (at.x != 0 || at.y != 0))
                 shown += " at=(" + at.x + ", " + at.y + ")";
+            float turned = go.transform.localEulerAngles.z;
+            if (shown.Length > 0 && turned != 0)
+                shown += " z=" + turned;
             if (shown.Length > 0)
                 lines.Add("  " + go.name + shown);
         }

@@ -61,6 +61,22 @@ public static class StageScene
             // Hitting it with the hammer kills.
             Popup("HydrochloricAcidBottle", room1, canvas);
         }
+        else if (number == 10)
+        {
+            // Four frames; a tap turns one 90 degrees clockwise. Frame_1 checks the set when
+            // tapped: Frame_1 upright and Frames 2, 3 and 4 turned 1, 2 and 3 times open the door.
+            Obj[] frames = new Obj[5];
+            for (int i = 0; i < 4; ++i)
+            {
+                GameObject frame = Obj("Frame_" + (i + 1), room1);
+                frame.AddComponent<Collider2D>();
+                frames[i] = frame.AddComponent<Obj_Normal_repeat>();
+                // Unity gives an unset list an empty one.
+                Set(frames[i], "affectedObjs", new Obj[0]);
+            }
+            frames[4] = door;
+            Set(frames[0], "affectedObjs", frames);
+        }
         else if (number == 11)
         {
             // The music box plays the OrgolPuzzle code when observed; the sheet shows PianoPuzzle's.

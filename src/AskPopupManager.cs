@@ -14,8 +14,8 @@ public static class AskPopupManager
 		{
 			AskPopupMessage msg = new AskPopupMessage();
 			msg.text = XmlManager.instance.LoadAskPopupDataByIndex(index);
-			msg.firstBtn_text = XmlManager.instance.LoadAskPopupDataByIndex(index);
-			msg.secondBtn_text = XmlManager.instance.LoadAskPopupDataByIndex(index);
+			msg.firstBtn_text = XmlManager.instance.LoadAskPopupDataByIndex(index, "FirstBtn");
+			msg.secondBtn_text = XmlManager.instance.LoadAskPopupDataByIndex(index, "SecondBtn");
 
 			// A popup type's enum value must equal its record index in the XML data. Clear above
 			// keeps a reload from hitting duplicate keys in Add.

@@ -43,8 +43,10 @@ public class GPGSManager
         {
             Social.localUser.Authenticate((bool success) => { if (success) { Social.ShowAchievementsUI(); } });
         }
-
-        Social.ShowAchievementsUI();
+        else
+        {
+            Social.ShowAchievementsUI();
+        }
 #endif
     }
 
@@ -197,16 +199,18 @@ public class GPGSManager
 
     static void UnlockAchievementWatchVideo_android()
     {
+        int count = AddCount("WatchVideoCount");
         Social.ReportProgress("ACHIEVEMENT_ID_WATCH_VIDEO_1", 100.0f, null);
-        Social.ReportProgress("ACHIEVEMENT_ID_WATCH_VIDEO_10", 10.0f, null);
-        Social.ReportProgress("ACHIEVEMENT_ID_WATCH_VIDEO_30", 0.3, null);
+        Social.ReportProgress("ACHIEVEMENT_ID_WATCH_VIDEO_10", count * 100.0 / 10, null);
+        Social.ReportProgress("ACHIEVEMENT_ID_WATCH_VIDEO_30", count * 100.0 / 30, null);
     }
 
     static void UnlockAchievementWatchVideo_ios()
     {
+        int count = AddCount("WatchVideoCount");
         Social.ReportProgress("ACHIEVEMENT_ID_WATCH_VIDEO_1", 100.0f, null);
-        Social.ReportProgress("ACHIEVEMENT_ID_WATCH_VIDEO_10", 10.0f, null);
-        Social.ReportProgress("ACHIEVEMENT_ID_WATCH_VIDEO_30", 0.3, null);
+        Social.ReportProgress("ACHIEVEMENT_ID_WATCH_VIDEO_10", count * 100.0 / 10, null);
+        Social.ReportProgress("ACHIEVEMENT_ID_WATCH_VIDEO_30", count * 100.0 / 30, null);
     }
 
     public static void UnlockAchievementUseGameItem()
@@ -223,17 +227,28 @@ public class GPGSManager
 
     static void UnlockAchievementUseGameItem_android()
     {
+        int count = AddCount("UseGameItemCount");
         Social.ReportProgress("ACHIEVEMENT_ID_USE_ITEM_1", 100.0f, null);
-        Social.ReportProgress("ACHIEVEMENT_ID_USE_ITEM_10", 10.0f, null);
-        Social.ReportProgress("ACHIEVEMENT_ID_USE_ITEM_20", 5.0f, null);
-        Social.ReportProgress("ACHIEVEMENT_ID_USE_ITEM_100", 0.3, null);
+        Social.ReportProgress("ACHIEVEMENT_ID_USE_ITEM_10", count * 100.0 / 10, null);
+        Social.ReportProgress("ACHIEVEMENT_ID_USE_ITEM_20", count * 100.0 / 20, null);
+        Social.ReportProgress("ACHIEVEMENT_ID_USE_ITEM_100", count * 100.0 / 100, null);
     }
 
     static void UnlockAchievementUseGameItem_ios()
     {
+        int count = AddCount("UseGameItemCount");
         Social.ReportProgress("ACHIEVEMENT_ID_USE_ITEM_1", 100.0f, null);
-        Social.ReportProgress("ACHIEVEMENT_ID_USE_ITEM_10", 10.0f, null);
-        Social.ReportProgress("ACHIEVEMENT_ID_USE_ITEM_20", 5.0f, null);
-        Social.ReportProgress("ACHIEVEMENT_ID_USE_ITEM_100", 0.3, null);
+        Social.ReportProgress("ACHIEVEMENT_ID_USE_ITEM_10", count * 100.0 / 10, null);
+        Social.ReportProgress("ACHIEVEMENT_ID_USE_ITEM_20", count * 100.0 / 20, null);
+        Social.ReportProgress("ACHIEVEMENT_ID_USE_ITEM_100", count * 100.0 / 100, null);
+    }
+
+    // A multi-count achievement reports the percentage of its goal reached so far, so each call
+    // counts one more, kept across runs.
+    static int AddCount(string key)
+    {
+        int count = PlayerPrefs.GetInt(key, 0) + 1;
+        PlayerPrefs.SetInt(key, count);
+        return count;
     }
 }

@@ -303,27 +303,27 @@ public class Obj_Normal_repeat : Obj_ExistHidedItem
                     {
                         // Each click turns the frame 90 degrees clockwise. Example: after one
                         // click Unity reports z as 270, so 360 - 270 = 90 matches frame 1; frame 0
-                        // compares z directly because 360 - 0 would give 360. The int cast
-                        // truncates, so a reading of 269.99 gives 269.
+                        // compares z directly because 360 - 0 would give 360. Readings are
+                        // rounded, as Unity may report 269.99 for 270 or 359.99 for 0.
                         transform.Rotate(0, 0, -90);
                         string solution = PuzzleDataBase.instance.GetSolution("Frame");
                         // Only the frame holding the references checks the set; it needs five
                         // affected objects, the fifth being the one opened.
                         if (affectedObjs.Length > 0)
                         {
-                            if ((int)affectedObjs[0].transform.localEulerAngles.z != 0)
+                            if (Mathf.RoundToInt(affectedObjs[0].transform.localEulerAngles.z) % 360 != 0)
                             {
                                 return;
                             }
-                            if (360 - (int)affectedObjs[1].transform.localEulerAngles.z != 90)
+                            if (360 - Mathf.RoundToInt(affectedObjs[1].transform.localEulerAngles.z) != 90)
                             {
                                 return;
                             }
-                            if (360 - (int)affectedObjs[2].transform.localEulerAngles.z != 180)
+                            if (360 - Mathf.RoundToInt(affectedObjs[2].transform.localEulerAngles.z) != 180)
                             {
                                 return;
                             }
-                            if (360 - (int)affectedObjs[3].transform.localEulerAngles.z != 270)
+                            if (360 - Mathf.RoundToInt(affectedObjs[3].transform.localEulerAngles.z) != 270)
                             {
                                 return;
                             }

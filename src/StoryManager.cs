@@ -41,17 +41,21 @@ public class StoryManager : MonoBehaviour {
     }
 
     public void Show(string tag) {
+        // A dialogue still running on this active box goes on to the added lines.
+        bool b_isRunning = gameObject.activeInHierarchy && textBuffer_list.Count != 0;
         gameObject.SetActive(true);
 
-        // Matching lines are appended in list order. Calling Show again adds to the same queue and
-        // starts another TextBuffer coroutine.
+        // Matching lines are appended in list order. Calling Show again adds to the same queue,
+        // which one TextBuffer coroutine plays.
         for (int a=0; a<storyData_list.Count; a++) {
             if (storyData_list[a].tag.Equals(tag)) {
                 textBuffer_list.Add(storyData_list[a]);
             }
         }
 
-        StartCoroutine(TextBuffer());
+        if (!b_isRunning) {
+            StartCoroutine(TextBuffer());
+        }
     }
 
     public void ShowForItem(string tag) {

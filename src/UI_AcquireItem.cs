@@ -17,13 +17,15 @@ public class UI_AcquireItem : UI {
     }
 
     /// <summary>
-    /// Disabling drops every queued sprite.
+    /// Disabling drops every queued sprite and the pending auto-close.
     /// </summary>
     protected override void OnDisable() {
         base.OnDisable();
 
         item_image.sprite = null;
         itemSprite_buffer.Clear();
+        b_showingItemSprite = false;
+        CancelInvoke("Close");
         UIManager.instance.CloseSystemMessage();
     }
 

@@ -30,9 +30,9 @@ public class UI_Attendance : UI
     {
         base.OnEnable();
 
-        // A claim is open today. After a full week the counter restarts at 0, then claimed days
-        // are disabled and the next day is marked. Example: 3 claimed gives buttons 0–2 disabled
-        // and the marker on index 3.
+        // A claim is open today. After a full week the counter restarts at 0 and every button and
+        // marker is reset, then claimed days are disabled and the next day is marked. Example: 3
+        // claimed gives buttons 0–2 disabled and the marker on index 3.
         if (AttendanceManager.instance.IsCanAttendance())
         {
             if (AttendanceManager.instance.IsMaxAttendance())
@@ -41,6 +41,8 @@ public class UI_Attendance : UI
                 for (int i = 0; i < reward_buttons.Length; ++i)
                 {
                     reward_buttons[i].interactable = true;
+                    active_image_objs[i].SetActive(false);
+                    get_image_objs[i].SetActive(false);
                 }
             }
             for (int i = 0; i < AttendanceManager.instance.GetAttendanceDay(); ++i)

@@ -92,12 +92,15 @@ public class UI_Inventory : UI
         if (!IsCanClose())
             return;
 
-        // While the observe panel is open, the first Close only shuts it and stops any music box
-        // playback. A second Close hides the inventory.
+        // While the observe panel is open, the first Close only shuts it, stops any music box
+        // playback and gives back the buttons that observing disabled. A second Close hides the
+        // inventory.
         if (observe_panel.activeInHierarchy)
         {
-            StopAllCoroutines();
+            StopOrgolSound();
             observe_panel.SetActive(false);
+            ActiveUseButton(true);
+            ActiveDismantleButton(true);
         }
         else
         {
@@ -172,9 +175,11 @@ public class UI_Inventory : UI
     
     public void ClickObserveButton()
     {
-        // Acts as a toggle: a second press closes the panel and hides every observe view.
+        // Acts as a toggle: a second press stops any music box playback, closes the panel and
+        // hides every observe view.
         if (observe_panel.activeInHierarchy)
         {
+            StopOrgolSound();
             observe_panel.SetActive(false);
             observeItem_image.gameObject.SetActive(false);
 
@@ -331,6 +336,19 @@ public class UI_Inventory : UI
         // Started by name, so the string must match the coroutine's method name.
         StartCoroutine("OrgolSound");
     }    
+
+    /// <summary>
+    /// Stops the music box playback, if any, and gives back the BGM it muted when UserData.onBgm
+    /// is set.
+    /// </summary>
+    private void StopOrgolSound()
+    {
+        StopAllCoroutines();
+        if (UserData.onBgm)
+        {
+            AudioManager.instance.OnBgm(true);
+        }
+    }
 
     /// <summary>
     /// Plays one note per second, with the first after a one-second wait. BGM is muted during

@@ -50,10 +50,12 @@ public class XmlManager
         return GetRows("AskPopupData", "AskPopup").Count;
     }
 
-    // The text in the current language.
-    public string LoadAskPopupDataByIndex(int index)
+    // The message in the current language, or with button "FirstBtn" or "SecondBtn" that button's
+    // label, kept in the row's child element of that name.
+    public string LoadAskPopupDataByIndex(int index, string button = null)
     {
-        return LoadDataByIndex("AskPopupData", "AskPopup", index, UserData.language.ToString());
+        XmlElement row = (XmlElement)GetRows("AskPopupData", "AskPopup")[index];
+        return (button == null ? row : row[button]).GetAttribute(UserData.language.ToString());
     }
 
     public int GetItemDataCount(string table)

@@ -39,6 +39,8 @@ public class JobTests : Play
         Host.Step();
         Assert.Equal("Title_French", Sprite("TitleBg"));
         Assert.Equal(Language.French, UserData.language);
+        Assert.Equal("Oui", AskPopupManager.GetAskPopupMessage(AskPopupType.quit).firstBtn_text);
+        Assert.Equal("Non", AskPopupManager.GetAskPopupMessage(AskPopupType.quit).secondBtn_text);
         Assert.True(Printed("ad: request"));
         Assert.True(Social.localUser.authenticated);
         Host.Wait(2.3f);
@@ -84,6 +86,13 @@ public class JobTests : Play
         Assert.Equal("1", XmlManager.instance.LoadSavedData("QuestData/Ticket_01", "Progress"));
         Assert.Equal("1", XmlManager.instance.LoadSavedData("QuestData/Ticket_05", "Progress"));
         Assert.True(Printed("achievement: ACHIEVEMENT_ID_USE_ITEM_1 100"));
+        Assert.True(Printed("achievement: ACHIEVEMENT_ID_USE_ITEM_10 10"));
+
+        // Each use adds to the multi-count achievements.
+        Map();
+        Do("tap Stage_01", "wait 0.3", "tap Btn_Enter_01", "wait 0.2");
+        Assert.True(Printed("achievement: ACHIEVEMENT_ID_USE_ITEM_10 20"));
+        Assert.True(Printed("achievement: ACHIEVEMENT_ID_USE_ITEM_100 2"));
     }
 
     [Fact]

@@ -71,6 +71,21 @@ public class StageJobTests : Play
         Assert.Equal("An old pendant. There is a photo inside.", Text("StoryText"));
         Assert.True(Shown("StoryItemImage"));
         Assert.Equal("Item_pendent", Sprite("StoryItemImage"));
+
+        // A story asked for while another runs follows it, line by line.
+        Load("Stage_01");
+        Host.Wait(1f);
+        UIManager.instance.ShowStoryPanel("Item_pendent");
+        List<string> lines = new List<string>();
+        while (Shown("StoryBox") && lines.Count < 10)
+        {
+            Do("tap StoryBox", "wait 0.1");
+            lines.Add(Text("StoryText"));
+            Assert.True(GameController.instance.IsGameState(GameState.Story));
+            Do("tap StoryBox", "wait 0.1");
+        }
+        Assert.Equal(new[] { "I woke up in a strange room.", "Find a way out before it is too late.", "I have to get out of here.", "An old pendant. There is a photo inside.", "Who is this person?" }, lines);
+        Assert.True(GameController.instance.IsGameState(GameState.Play));
     }
 
     [Fact]
@@ -149,6 +164,14 @@ public class StageJobTests : Play
         Assert.True(Inventory.instance.IsUsingItem("Item_nipper"));
         Do("wait 2", "tap TimeBomb");
         Assert.True(Shown("Panel_puzzleTimeBomb"));
+
+        // Stage_10's frames open the door once turned right, read as Unity may report them.
+        EnterStage("Stage_10");
+        Do("tap Frame_3", "tap Frame_3", "tap Frame_4", "tap Frame_4", "tap Frame_4", "tap Frame_1", "tap Frame_1", "tap Frame_1");
+        Obj("Frame_2").transform.localEulerAngles = new Vector3(0, 0, 269.99997f);
+        Assert.Null(Sprite("Door"));
+        Do("tap Frame_1");
+        Assert.Equal("Door_open", Sprite("Door"));
     }
 
     // Enters a code on the open pad.
@@ -191,7 +214,13 @@ public class StageJobTests : Play
         Host.Wait(5.5f);
         string code = PuzzleDataBase.instance.GetSolution("OrgolPuzzle");
         Assert.Equal(code.Select(d => "sound: Piano_0" + d), Host.Printed.Where(l => l.StartsWith("sound: Piano_")));
-        Do("tap Btn_Observe", "tap Btn_InventoryClose", "wait 0.3", "tap OrgolPuzzle", "wait 0.3");
+        // Closing the view while the music box plays stops it and gives the music back.
+        Do("tap Btn_Observe", "tap Btn_Observe", "wait 1.5");
+        Assert.Equal(0f, Obj("Bgm").GetComponent<AudioSource>().volume);
+        Do("tap Btn_InventoryClose", "wait 4");
+        Assert.Equal(1f, Obj("Bgm").GetComponent<AudioSource>().volume);
+        Assert.Equal(code.Length + 1, Host.Printed.Count(l => l.StartsWith("sound: Piano_")));
+        Do("tap Btn_InventoryClose", "wait 0.3", "tap OrgolPuzzle", "wait 0.3");
         Enter(code);
         Assert.True(Printed("sound: Stage_11_Sound_07"));
         Assert.True(Shown("Item_lighter"));

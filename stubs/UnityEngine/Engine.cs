@@ -114,6 +114,16 @@ namespace UnityEngine
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(s_prefs));
         }
+
+        public static int GetInt(string key, int defaultValue)
+        {
+            return Prefs.TryGetValue(key, out string value) ? int.Parse(value) : defaultValue;
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            SetString(key, value.ToString());
+        }
     }
 
     // A TextAsset is read from Resources/ beside the program (any extension); other assets are

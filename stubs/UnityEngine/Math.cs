@@ -75,6 +75,7 @@ namespace UnityEngine
         public static float Abs(float f) { return System.Math.Abs(f); }
         public static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+        public static int RoundToInt(float f) { return (int)System.Math.Round(f); }
 
         // Goes up from 0 to length and back down, again and again.
         public static float PingPong(float t, float length)
