@@ -92,15 +92,12 @@ public class UI_Inventory : UI
         if (!IsCanClose())
             return;
 
-        // While the observe panel is open, the first Close only shuts it, stops any music box
-        // playback and gives back the buttons that observing disabled. A second Close hides the
-        // inventory.
+        // While the observe panel is open, the first Close only shuts it as a second press of the
+        // observe button does: it stops any music box playback, hides the observe views and gives
+        // back the buttons that observing disabled. A second Close hides the inventory.
         if (observe_panel.activeInHierarchy)
         {
-            StopOrgolSound();
-            observe_panel.SetActive(false);
-            ActiveUseButton(true);
-            ActiveDismantleButton(true);
+            ClickObserveButton();
         }
         else
         {

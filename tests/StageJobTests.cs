@@ -192,7 +192,10 @@ public class StageJobTests : Play
         Assert.Equal("Check the drawer. Something is inside.", Text("NoteText_1"));
         Do("tap Btn_Observe", "tap Slot_01", "tap Slot_05", "tap Btn_Observe");
         Assert.True(Shown("ObserveImage_3"));
-        Do("tap Btn_Observe", "tap Slot_05");
+        // Closing the view hides it: the memo observed next shows alone.
+        Do("tap Btn_InventoryClose", "tap Slot_05", "tap Slot_01", "tap Btn_Observe");
+        Assert.False(Shown("ObserveImage_3"));
+        Do("tap Btn_Observe", "tap Slot_01");
 
         Do("tap Slot_02", "tap Slot_03", "tap Btn_Combine");
         Assert.True(Printed("sound: Combine"));
