@@ -28,7 +28,7 @@ public class MapRuleTests : Play
         Assert.Equal(0, UserData.shield);
         Assert.Equal(2, UserData.attendanceData.attendanceDay);
 
-        // Days 1 and 2 (2 coins, 1 ticket) are claimed in the job's test.
+        // Days 1 and 2 (2 coins, 1 ticket) are claimed in MapTests.DailyAttendance.
         Func<int>[] counts = { () => UserData.shield, () => UserData.coin, () => UserData.sherlock, () => UserData.coin, () => UserData.godHand };
         int[] rewards = { 1, 3, 1, 5, 1 };
         for (int day = 3; day <= 7; ++day)

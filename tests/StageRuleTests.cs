@@ -83,7 +83,7 @@ public class StageRuleTests : Play
     [Fact]
     public void SwitchReleasesTheItemInUseAndTheBottleOpensWithoutTheHammer()
     {
-        // The hammer's kill is in StageJobTests.Job19.
+        // The hammer's kill is in StageTests.GameOverShieldContinueOrLeave.
         EnterStage("Stage_04");
         Equip(1);
         Assert.True(Inventory.instance.IsUsingItem("Item_hammer"));

@@ -1,11 +1,11 @@
-// One test per job of DESIGN.md section 8 inside the stages (jobs 7 and 11-21): the example's
-// stage scene, driven with its commands, checked by what the player gets.
+// What a player does inside a stage: the example's stage scene, driven with its commands, checked
+// by what the player gets.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class StageJobTests : Play
+public class StageTests : Play
 {
     static bool Has(string item)
     {
@@ -13,7 +13,7 @@ public class StageJobTests : Play
     }
 
     [Fact]
-    public void Job07_ShopFromAskPopupAndBuyingWithCoins()
+    public void ShopFromAskPopupAndBuyingWithCoins()
     {
         EnterStage("Stage_01");
         Do("tap Btn_Hint", "wait 0.3", "tap Btn_Unlock_1", "wait 0.3", "tap Btn_AskYes", "wait 0.3");
@@ -31,7 +31,7 @@ public class StageJobTests : Play
     }
 
     [Fact]
-    public void Job11_StageStart()
+    public void StageStart()
     {
         Load("Stage_01");
         Assert.True(Shown("Effect_GameStart"));
@@ -50,7 +50,7 @@ public class StageJobTests : Play
     }
 
     [Fact]
-    public void Job12_StoryDialogue()
+    public void StoryDialogue()
     {
         Load("Stage_01");
         Host.Wait(1f);
@@ -89,7 +89,7 @@ public class StageJobTests : Play
     }
 
     [Fact]
-    public void Job13_MovingBetweenRooms()
+    public void MovingBetweenRooms()
     {
         EnterStage("Stage_01");
         Assert.False(Shown("Btn_Left"));
@@ -104,7 +104,7 @@ public class StageJobTests : Play
     }
 
     [Fact]
-    public void Job14_Objects()
+    public void StageObjects()
     {
         EnterStage("Stage_01");
         Do("tap Drawer");
@@ -137,7 +137,7 @@ public class StageJobTests : Play
     }
 
     [Fact]
-    public void Job15_CodePuzzle()
+    public void CodePuzzles()
     {
         EnterStage("Stage_01");
         Host.Wait(5f);
@@ -182,7 +182,7 @@ public class StageJobTests : Play
     }
 
     [Fact]
-    public void Job16_Inventory()
+    public void InventoryObserveCombineDismantleAndUse()
     {
         EnterStage("Stage_01");
         Do("tap Drawer", "tap Item_rope", "tap Item_toolbox", "tap Item_photo", "tap Btn_Inventory", "wait 0.3");
@@ -230,7 +230,7 @@ public class StageJobTests : Play
     }
 
     [Fact]
-    public void Job17_Hints()
+    public void Hints()
     {
         UserData.sherlock = 1;
         EnterStage("Stage_01");
@@ -251,7 +251,7 @@ public class StageJobTests : Play
     }
 
     [Fact]
-    public void Job18_Pause()
+    public void PauseStopsTimeTogglesSoundAndGoesHome()
     {
         EnterStage("Stage_01");
         Do("tap Btn_Pause", "wait 6");
@@ -268,7 +268,7 @@ public class StageJobTests : Play
     }
 
     [Fact]
-    public void Job19_GameOverShieldContinueOrLeave()
+    public void GameOverShieldContinueOrLeave()
     {
         UserData.shield = 1;
         EnterStage("Stage_04");
@@ -287,7 +287,7 @@ public class StageJobTests : Play
     }
 
     [Fact]
-    public void Job20_StageClear()
+    public void StageClear()
     {
         EnterStage("Stage_01");
         Host.Wait(5f);
@@ -305,7 +305,7 @@ public class StageJobTests : Play
     }
 
     [Fact]
-    public void Job21_TouchPointClickSoundsObservationsPortal()
+    public void TouchPointClickSoundsObservationsPortal()
     {
         EnterStage("Stage_11");
         Do("touch 540 480");

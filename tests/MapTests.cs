@@ -1,5 +1,6 @@
-// One test per job of DESIGN.md section 8, outside the stages (jobs 1-10 and 22): the scenes the
-// example builds, driven with its commands, checked by what the player gets.
+// What a player does outside the stages (consent, title, the stage map and its panels, saved
+// progress): the scenes the example builds, driven with its commands, checked by what the player
+// gets.
 using System;
 using System.IO;
 using UnityEngine;
@@ -7,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class JobTests : Play
+public class MapTests : Play
 {
     // The map, after its opening panel and scroll settle.
     void Map()
@@ -17,7 +18,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job01_ConsentOnFirstLaunchThenTitle()
+    public void ConsentOnFirstLaunchThenTitle()
     {
         SceneManager.LoadScene("GDPRScene");
         Host.Step();
@@ -32,7 +33,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job02_TitleLoadsDataShowsLanguageAndGoesToMap()
+    public void TitleLoadsDataShowsLanguageAndGoesToMap()
     {
         Application.systemLanguage = SystemLanguage.French;
         SceneManager.LoadScene("TitleScene");
@@ -53,7 +54,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job03_StageMap()
+    public void StageMap()
     {
         UserData.ChangeStageState(2, StageState.NeedOpenEffect);
         Map();
@@ -77,7 +78,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job04_EnteringStageSpendsTicket()
+    public void EnteringStageSpendsTicket()
     {
         Map();
         Do("tap Stage_01", "wait 0.3", "tap Btn_Enter_01", "wait 0.2");
@@ -96,7 +97,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job05_DailyAttendance()
+    public void DailyAttendance()
     {
         Map();
         Assert.True(Shown("Panel_Attendance"));
@@ -118,7 +119,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job06_QuestProgressAlarmAndReward()
+    public void QuestProgressAlarmAndReward()
     {
         Map();
         Assert.False(Shown("Alarm_Quest"));
@@ -135,7 +136,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job08_Options()
+    public void OptionsSoundTabsLanguageCreditsAndLinks()
     {
         Map();
         Do("tap Btn_Option", "wait 0.3", "tap Btn_Effect");
@@ -166,7 +167,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job09_AchievementsShownAndReported()
+    public void AchievementsShownAndReported()
     {
         Map();
         Assert.True(Printed("achievement: ACHIEVEMENT_ID_GAME_START 100"));
@@ -175,7 +176,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job10_BackKeyClosesNewestPanelThenAsksToQuit()
+    public void BackKeyClosesNewestPanelThenAsksToQuit()
     {
         Map();
         Do("tap Btn_Shop", "wait 0.3", "back");
@@ -194,7 +195,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job22_SavedProgressLastsToNextRun()
+    public void SavedProgressLastsToNextRun()
     {
         SceneManager.LoadScene("GDPRScene");
         Host.Step();
