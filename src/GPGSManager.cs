@@ -5,16 +5,16 @@ using UnityEngine.SocialPlatforms;
 
 public class GPGSManager
 {
-    private static bool b_initailize = false;
+    private static bool b_initialize = false;
     
-    public static bool CheckInitailize()
+    public static bool CheckInitialize()
     {
-        return b_initailize;
+        return b_initialize;
     }
 
     public static void InitializeGPGS()
     {
-        b_initailize = true;
+        b_initialize = true;
         GooglePlayGames.BasicApi.PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder().Build();
 
         PlayGamesPlatform.InitializeInstance(config);

@@ -449,7 +449,7 @@ public class Inventory
 		effectHandler();
 	}
 
-	public void ResgisteUpdateUsingItemHandler(vv_Handler effectHandler)
+	public void RegisterUpdateUsingItemHandler(vv_Handler effectHandler)
 	{
 		equipItemHandler = effectHandler;
 	}

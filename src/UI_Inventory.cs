@@ -63,7 +63,7 @@ public class UI_Inventory : UI
         }
 
         // Lets the equip image be hidden whenever the inventory reports that no item is in use.
-        Inventory.instance.ResgisteUpdateUsingItemHandler(UpdateUsingItemInfo);
+        Inventory.instance.RegisterUpdateUsingItemHandler(UpdateUsingItemInfo);
     }
 
     protected override void OnEnable()
@@ -139,12 +139,12 @@ public class UI_Inventory : UI
             selectedSlot_images[slot].gameObject.SetActive(false);
 
         // Use, dismantle and observe need exactly one selected item. Combine needs exactly two.
-        int b_selectItemCount = Inventory.instance.GetSelectedItem().Length;
+        int selectItemCount = Inventory.instance.GetSelectedItem().Length;
 
-        ActiveUseButton(b_selectItemCount == 1 ? true : false);
-        ActiveCombinationButton(b_selectItemCount == 2 ? true : false);
-        ActiveDismantleButton(b_selectItemCount == 1 ? true : false);
-        ActiveObserveButton(b_selectItemCount == 1 ? true : false);
+        ActiveUseButton(selectItemCount == 1 ? true : false);
+        ActiveCombinationButton(selectItemCount == 2 ? true : false);
+        ActiveDismantleButton(selectItemCount == 1 ? true : false);
+        ActiveObserveButton(selectItemCount == 1 ? true : false);
     }
 
     public void ClickUseButton()
@@ -322,13 +322,13 @@ public class UI_Inventory : UI
     {
         // The solution needs at least five characters, each a digit, or int.Parse throws. Only the
         // first five are used.
-        string temp = PuzzleDataBase.instance.GetSolution("OrgolPuzzle");
+        string orgolPuzzle_solution = PuzzleDataBase.instance.GetSolution("OrgolPuzzle");
 
-        m_OrgolSound[0] = int.Parse(temp[0].ToString());
-        m_OrgolSound[1] = int.Parse(temp[1].ToString());
-        m_OrgolSound[2] = int.Parse(temp[2].ToString());
-        m_OrgolSound[3] = int.Parse(temp[3].ToString());
-        m_OrgolSound[4] = int.Parse(temp[4].ToString());
+        m_OrgolSound[0] = int.Parse(orgolPuzzle_solution[0].ToString());
+        m_OrgolSound[1] = int.Parse(orgolPuzzle_solution[1].ToString());
+        m_OrgolSound[2] = int.Parse(orgolPuzzle_solution[2].ToString());
+        m_OrgolSound[3] = int.Parse(orgolPuzzle_solution[3].ToString());
+        m_OrgolSound[4] = int.Parse(orgolPuzzle_solution[4].ToString());
         
         // Started by name, so the string must match the coroutine's method name.
         StartCoroutine("OrgolSound");
@@ -353,14 +353,14 @@ public class UI_Inventory : UI
     /// </summary>
     private System.Collections.IEnumerator OrgolSound()
     {
-        WaitForSeconds _WaitForSeconds = new WaitForSeconds(1.0f);
+        WaitForSeconds noteDelay = new WaitForSeconds(1.0f);
 
         AudioManager.instance.OnBgm(false);
 
         int _index = 0;
         while (true)
         {
-            yield return _WaitForSeconds;
+            yield return noteDelay;
 
             AudioManager.instance.Play_PianoSound(m_OrgolSound[_index]);
             
