@@ -14,8 +14,7 @@ public class Obj_Normal_repeat : Obj_ExistHidedItem
     /// </summary>
     protected override bool IsCanFind()
     {
-        string scene_name = LoadingSceneManager.GetCurrentSceneName();
-        switch (scene_name)
+        switch (LoadingSceneManager.GetCurrentSceneName())
         {
             case "Stage_13":
                 if (name.Equals("TurnOff"))
@@ -43,8 +42,7 @@ public class Obj_Normal_repeat : Obj_ExistHidedItem
         // 찾을 수 있는 상태라면
         if (IsCanFind())
         {
-            string scene_name = LoadingSceneManager.GetCurrentSceneName();
-            switch (scene_name)
+            switch (LoadingSceneManager.GetCurrentSceneName())
             {
                 case "Stage_01":
                     if (name.Equals("CabinetLeft") || name.Equals("CabinetRight"))
@@ -306,7 +304,6 @@ public class Obj_Normal_repeat : Obj_ExistHidedItem
                         // compares z directly because 360 - 0 would give 360. Readings are
                         // rounded, as Unity may report 269.99 for 270 or 359.99 for 0.
                         transform.Rotate(0, 0, -90);
-                        string solution = PuzzleDataBase.instance.GetSolution("Frame");
                         // Only the frame holding the references checks the set; it needs five
                         // affected objects, the fifth being the one opened.
                         if (affectedObjs.Length > 0)

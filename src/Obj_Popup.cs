@@ -21,8 +21,7 @@ public class Obj_Popup : Obj
 
     protected override void Find()
     {
-        string scene_name = LoadingSceneManager.GetCurrentSceneName();
-        switch (scene_name)
+        switch (LoadingSceneManager.GetCurrentSceneName())
         {
             case "Stage_04":
                 if (name.Equals("HydrochloricAcidBottle") && Inventory.instance.IsUsingItem("Item_hammer"))

@@ -19,8 +19,7 @@ public class Obj_Puzzle : Obj_ExistHidedItem
 
     protected override bool IsCanFind()
     {
-        string scene_name = LoadingSceneManager.GetCurrentSceneName();
-        switch (scene_name)
+        switch (LoadingSceneManager.GetCurrentSceneName())
         {
             case "Stage_02":
                 if (name.Equals("TimeBomb"))
@@ -58,8 +57,7 @@ public class Obj_Puzzle : Obj_ExistHidedItem
             // 찾을 수 있는 상태라면
             if (IsCanFind())
             {
-                string scene_name = LoadingSceneManager.GetCurrentSceneName();
-                switch (scene_name)
+                switch (LoadingSceneManager.GetCurrentSceneName())
                 {
                     case "Stage_05":
                         if (name.Equals("RustsLocker"))
@@ -109,8 +107,7 @@ public class Obj_Puzzle : Obj_ExistHidedItem
 
 
                 // 구체적으로 필요한 아이템을 사용하지 않았을 때 추가적인 이펙트
-                string scene_name = LoadingSceneManager.GetCurrentSceneName();
-                switch (scene_name)
+                switch (LoadingSceneManager.GetCurrentSceneName())
                 {
                     case "Stage_07":
                         if (name.Equals("SpiderWeb"))
@@ -146,8 +143,7 @@ public class Obj_Puzzle : Obj_ExistHidedItem
             ShowHidedItem(true);
         }
 
-        string scene_name = LoadingSceneManager.GetCurrentSceneName();
-        switch (scene_name)
+        switch (LoadingSceneManager.GetCurrentSceneName())
         {
             case "Stage_04":
                 if (name.Equals("ElecDoor"))

@@ -25,8 +25,7 @@ public class Obj_SwitchOff : Obj_ExistHidedItem
                     EnableSprite(!m_spriteRenderer.enabled);
                 }
 
-                string scene_name = LoadingSceneManager.GetCurrentSceneName();
-                switch (scene_name)
+                switch (LoadingSceneManager.GetCurrentSceneName())
                 {
                     case "Stage_10":
                         if (name.Equals("TurnSwitch"))
@@ -55,8 +54,7 @@ public class Obj_SwitchOff : Obj_ExistHidedItem
             // 찾을 수 없는 상태라면
             else
             {
-                string scene_name = LoadingSceneManager.GetCurrentSceneName();
-                switch (scene_name)
+                switch (LoadingSceneManager.GetCurrentSceneName())
                 {
                     case "Stage_03":
                         if (name.Equals("ElectricLine_left") || name.Equals("ElectricLine_right"))

@@ -61,8 +61,7 @@ public class PuzzleDataBase
             if (solution.Contains("Random"))
             {
                 solution = string.Empty;
-                string scene_name = LoadingSceneManager.GetCurrentSceneName();
-                switch (scene_name)
+                switch (LoadingSceneManager.GetCurrentSceneName())
                 {
                     // 5 스테이지는 별도의 읽는 방식
                     case "Stage_05":
