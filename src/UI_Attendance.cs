@@ -14,8 +14,8 @@ public class UI_Attendance : UI
 
     private void Awake()
     {
-        active_image_objs = new GameObject[7];
-        get_image_objs = new GameObject[7];
+        active_image_objs = new GameObject[AttendanceManager.MAX_ATTENDANCE_DAY];
+        get_image_objs = new GameObject[AttendanceManager.MAX_ATTENDANCE_DAY];
 
         // At most 7 buttons. Child 0 of each is the "today" marker and child 1 the "received"
         // marker.
